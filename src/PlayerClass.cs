@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using EasyStorage;
 using FlatRedBall;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Storage;
 using FlatRedBall.Graphics;
 using FlatRedBall.Instructions;
 
@@ -211,9 +210,9 @@ namespace Reactions
         {
             Player = new PlayerSaveData();
             Player.GamerTag = SignedInGamer.SignedInGamers[StaticVariables.pIndex].Gamertag.ToString();
-            // A new profile starts at level 1 and is saved at once, so the file exists on the next
-            // load.
-            Player.LastLevelCleared = 1;
+            // A new profile has cleared no level, so it starts at level 1, and is saved at once,
+            // so the file exists on the next load.
+            Player.LastLevelCleared = 0;
             Player.HighScore = 0;
             SavePlayerData();
         }

@@ -539,7 +539,7 @@ namespace Reactions.Entities
                     {
                         // Only stable dots are steered, so dots in another status pass through
                         // pushers.
-                        if (mFloatingDots[i].dotStatus == FaceDot.DotStatus.stable && mFloatingDots[i].Collision.CollideAgainst(m.Collision))
+                        if (mFloatingDots[i].dotStatus == FaceDot.DotStatus.floating && mFloatingDots[i].Collision.CollideAgainst(m.Collision))
                         {
                             m.ChangeDirection(mFloatingDots[i]);
                         }

@@ -17,7 +17,6 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.GamerServices;
 using Debug = System.Diagnostics.Debug;
-using Reactions.Performance.Data;
 
 namespace Reactions.Screens.GameScreens
 {

@@ -28,7 +28,7 @@ namespace Reactions.Screens.Menus
 			// A 64x64 black texture scaled to 32x18 with Alpha .7 forms a dimming backdrop behind
 			// the credits text.
 			ImageData data = new ImageData(64, 64);
-			data.Fill(Microsoft.Xna.Framework.Graphics.Color.Black);
+			data.Fill(Microsoft.Xna.Framework.Color.Black);
 			t = data.ToTexture2D();
 			t.Name = "MyDynamicTexture";
 			// Registered under this screen's content manager so the texture is disposed along with
@@ -112,7 +112,7 @@ namespace Reactions.Screens.Menus
 			web.Y = -11;
 
 			// B closes the credits and returns focus to the main menu items.
-			if (input.IsKeyPressed(Xbox360GamePad.Button.B))
+			if (controller.IsKeyPressed(Xbox360GamePad.Button.B))
 			{
 				HasFocus = false;
 				Shift(100, 0, 0);
@@ -154,7 +154,7 @@ namespace Reactions.Screens.Menus
 		private void ChangePixelData()
 		{
 			ImageData temp = new ImageData(t.Width, t.Height);
-			temp.Fill(Microsoft.Xna.Framework.Graphics.Color.Black);
+			temp.Fill(Microsoft.Xna.Framework.Color.Black);
 			t = temp.ToTexture2D();
 			mBackground.Texture = t;
 		}

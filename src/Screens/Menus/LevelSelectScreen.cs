@@ -58,7 +58,7 @@ namespace Reactions.Screens.Menus
             // backdrop.
             var image = new ImageData(64, 64);
 
-            image.Fill(Color.Black);
+            image.Fill(Microsoft.Xna.Framework.Color.Black);
 
             t = image.ToTexture2D();
             t.Name = "MyDynamicTexture";
@@ -128,7 +128,7 @@ namespace Reactions.Screens.Menus
         {
             
         
-            if (a.IsKeyPressed(Xbox360GamePad.Button.A))
+            if (controller.IsKeyPressed(Xbox360GamePad.Button.A))
             {
                 if (screenToShow < screenList.Count - 1)
                 {
@@ -139,7 +139,7 @@ namespace Reactions.Screens.Menus
                 }
             }
 
-            if (a.IsKeyPressed(Xbox360GamePad.Button.X))
+            if (controller.IsKeyPressed(Xbox360GamePad.Button.X))
             {
                 if (screenToShow > 0)
                 {
@@ -162,7 +162,7 @@ namespace Reactions.Screens.Menus
             xButton.Position = new Microsoft.Xna.Framework.Vector3(-20, -13, 0);
 
             // B hands focus back to the main menu and slides this screen off to X = 100.
-            if (a.IsKeyPressed(Xbox360GamePad.Button.B))
+            if (controller.IsKeyPressed(Xbox360GamePad.Button.B))
             {
                 HasFocus = false;
                 Shift(100, 0, 0);

@@ -68,8 +68,9 @@ namespace Reactions.Screens.Menus
 
         public override void Destroy()
 		{
-            // Destroy assumes Activity ran at least once; otherwise thread is null here.
-            thread.Abort();
+            // Destroy assumes Activity ran at least once; otherwise thread is null here. The worker
+            // has finished by then, so this does not wait.
+            thread.Join();
             loader.Destroy();
 			base.Destroy();
 		}
@@ -88,9 +89,11 @@ namespace Reactions.Screens.Menus
         /// </summary>
         private void LoadContent()
         {
+#if XBOX
             int[] core5 = new[] { 5 };
             // Xbox 360 only: pins the worker to hardware thread 5.
             thread.SetProcessorAffinity(core5);
+#endif
 
             FlatRedBallServices.Load<Texture2D>(@"Content/Sprites/transparticle", ContentManagerName);
             FlatRedBallServices.Load<Texture2D>(@"Content/Sprites/MenuSprites/gravi-dot-sphere", ContentManagerName);

@@ -127,10 +127,10 @@ namespace Reactions.Screens.Menus
             }
 
             #region Input
-			if (InputManager.Xbox360GamePads[0] != null)
+			if (controller != null)
 			{
-				if (InputManager.Xbox360GamePads[0].IsKeyPressed(Xbox360GamePad.Button.A) || 
-					InputManager.Xbox360GamePads[0].IsKeyPressed(Xbox360GamePad.Button.Start))
+				if (controller.IsKeyPressed(Xbox360GamePad.Button.A) || 
+					controller.IsKeyPressed(Xbox360GamePad.Button.Start))
 				{
 					switch (selectedEntry)
 					{
@@ -174,11 +174,11 @@ namespace Reactions.Screens.Menus
 					}
 				}
 
-                if (InputManager.Xbox360GamePads[0].IsKeyPressed(Xbox360GamePad.Button.Y))
+                if (controller.IsKeyPressed(Xbox360GamePad.Button.Y))
                 {
                     if (Guide.IsTrialMode == true)
                     {
-                        if (InputManager.Xbox360GamePads[0].CanBuyGame(StaticVariables.pIndex))
+                        if (controller.CanBuyGame(StaticVariables.pIndex))
                         {
 
                             try

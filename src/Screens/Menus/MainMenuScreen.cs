@@ -45,6 +45,8 @@ namespace Reactions.Screens.Menus
 		public override void Activity(bool firstTimeCalled)
 		{
 
+			menuBackground.Activity();
+
 			// No popups are created until they are needed. This saves a bit of memory, and
 			// also allows a new popup to be completely re-generated each time, rather than updating
 			// an old popup which may not behave like a new popup.
@@ -81,18 +83,18 @@ namespace Reactions.Screens.Menus
 								IsActivityFinished = true;
 								//reset levelNumber so they can still play trial.
 								StaticVariables.levelNumber = 1;
-								NextScreen = typeof(GameScreen).FullName;
+								NextScreen = typeof(LoadingScreen).FullName;
 							}
 							else
 							{
 								IsActivityFinished = true;
-								NextScreen = typeof(GameScreen).FullName;
+								NextScreen = typeof(LoadingScreen).FullName;
 							}
 						}
 						else
 						{
 							IsActivityFinished = true;
-							NextScreen = typeof(GameScreen).FullName;
+							NextScreen = typeof(LoadingScreen).FullName;
 						}   
 					}
 				}

@@ -60,6 +60,11 @@ namespace Reactions.Screens.Menus
 
         #region Properties
 
+        protected SoundEffect SelectSound
+        {
+            get { return menuSelectSound; }
+        }
+
         protected PositionedObjectList<MenuEntry> MenuEntries
         {
             get { return mMenuEntries; }

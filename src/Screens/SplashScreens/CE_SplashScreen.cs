@@ -260,8 +260,7 @@ namespace Reactions.Screens.SplashScreens
         } 
 
 		/// <summary>
-		/// Runs every frame, so the three timed instructions are queued again on every call, each
-		/// relative to the current time.
+		/// Runs every frame; the three timed instructions are queued once, on the first call.
 		/// </summary>
 		public override void Activity(bool firstTimeCalled)
 		{
@@ -269,12 +268,15 @@ namespace Reactions.Screens.SplashScreens
 
             // At 0.5 per second the alpha goes from 0 to 1 in 2 seconds, then holds until the
             // fade-out starts at 4 seconds, reaching 0 at 6 seconds when the screen ends.
-            mSplash.Instructions.Add(new Instruction<Sprite, float>
-                    (mSplash, "AlphaRate", 0.5f, TimeManager.CurrentTime + 0.0f));
-            mSplash.Instructions.Add(new Instruction<Sprite, float>
-                    (mSplash, "AlphaRate", -0.5f, TimeManager.CurrentTime + 4.0f));
-            mSplash.Instructions.Add(new MethodInstruction<CE_SplashScreen>
-                    (this, "ActivityIsOver", new object[] { }, TimeManager.CurrentTime + 6.0f));
+            if (firstTimeCalled)
+            {
+                mSplash.Instructions.Add(new Instruction<Sprite, float>
+                        (mSplash, "AlphaRate", 0.5f, TimeManager.CurrentTime + 0.0f));
+                mSplash.Instructions.Add(new Instruction<Sprite, float>
+                        (mSplash, "AlphaRate", -0.5f, TimeManager.CurrentTime + 4.0f));
+                mSplash.Instructions.Add(new MethodInstruction<CE_SplashScreen>
+                        (this, "ActivityIsOver", new object[] { }, TimeManager.CurrentTime + 6.0f));
+            }
 
             // On a skip press, pending instructions move 3 seconds earlier and a one-second
             // fade-out then end are added.

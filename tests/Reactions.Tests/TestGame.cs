@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using FlatRedBall;
+using FlatRedBall.Graphics;
+using FlatRedBall.Input;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
+using Reactions.Screens;
+using Reactions.Screens.Menus;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Reactions.Tests
+{
+    /// <summary>
+    /// The real game, run a frame at a time (1/60 s of game time, without waiting), with pad 1
+    /// held through the pad stand-in and saves in a temporary folder.
+    /// </summary>
+    class TestGame : Game1
+    {
+        static readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "reactions-tests-" + Environment.ProcessId);
+        static readonly TimeSpan FrameTime = TimeSpan.FromSeconds(1 / 60.0);
+        TimeSpan mTotal;
+
+        public TestGame()
+        {
+            Environment.SetEnvironmentVariable("REACTIONS_SAVE_FOLDER", SaveFolder);
+            Guide.SimulateTrialMode = true;
+            RunOneFrame();
+        }
+
+        public static Xbox360GamePad Pad
+        {
+            get { return InputManager.Xbox360GamePads[0]; }
+        }
+
+        public Screen Screen
+        {
+            get { return ScreenManager.CurrentScreen; }
+        }
+
+        public void Seconds(double seconds)
+        {
+            for (int i = 0; i < (int)System.Math.Round(seconds * 60); i++)
+            {
+                mTotal += FrameTime;
+                Update(new GameTime(mTotal, FrameTime));
+            }
+        }
+
+        public void Until(Func<bool> condition, double seconds)
+        {
+            for (int i = 0; i < seconds * 60 && !condition(); i++)
+                Seconds(1 / 60.0);
+            Assert.True(condition(), "not reached in " + seconds + " s");
+        }
+
+        /// <summary>
+        /// Pushes the buttons for a frame, then lets go for a frame.
+        /// </summary>
+        public void Press(params Xbox360GamePad.Button[] buttons)
+        {
+            Hold(Vector2.Zero, 1 / 60.0, buttons);
+            Hold(Vector2.Zero, 1 / 60.0);
+        }
+
+        public void Hold(Vector2 leftStick, double seconds, params Xbox360GamePad.Button[] buttons)
+        {
+            Pad.Simulate(true, leftStick, buttons);
+            Seconds(seconds);
+            Pad.Simulate(true, Vector2.Zero);
+        }
+
+        public static IEnumerable<T> Managed<T>()
+        {
+            return Managers.Objects.OfType<T>();
+        }
+
+        public static bool Shows(string text)
+        {
+            return Managed<Text>().Any(shown => shown.DisplayText == text);
+        }
+
+        /// <summary>
+        /// The play HUD's lines, as "Dots: 0 / 2", "Pushers: 1" and "Direction: Up".
+        /// </summary>
+        public static string[] Hud
+        {
+            get { return Managed<Text>().Single(text => text.DisplayText != null && text.DisplayText.StartsWith("Dots")).DisplayText.Split('\n'); }
+        }
+
+        public static string SaveFile
+        {
+            get
+            {
+                Directory.CreateDirectory(SaveFolder);
+                return Directory.GetFiles(SaveFolder, "*.xml", SearchOption.AllDirectories).SingleOrDefault();
+            }
+        }
+
+        public static int? SavedLastLevelCleared
+        {
+            get { return SaveFile == null ? null : int.Parse(System.Xml.Linq.XDocument.Load(SaveFile).Root.Element("LastLevelCleared").Value); }
+        }
+
+        /// <summary>
+        /// Writes the profile's save file (none for null), as the game would find it.
+        /// </summary>
+        public static void Saved(int? lastLevelCleared)
+        {
+            if (SaveFile != null)
+                File.Delete(SaveFile);
+            if (lastLevelCleared == null)
+                return;
+            string container = Path.Combine(SaveFolder, (string)typeof(PlayerClass).GetField("GAME_CONTAINER",
+                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null));
+            Directory.CreateDirectory(container);
+            File.WriteAllText(Path.Combine(container, Environment.UserName + ".xml"),
+                "<PlayerSaveData><GamerTag>" + Environment.UserName + "</GamerTag><LastLevelCleared>" + lastLevelCleared + "</LastLevelCleared><HighScore>0</HighScore></PlayerSaveData>");
+        }
+
+        public void ToStartScreen()
+        {
+            Press(Xbox360GamePad.Button.A);
+            Until(() => Screen.GetType().Name == "FrbSplashScreen", 2);
+            Press(Xbox360GamePad.Button.A);
+            Until(() => Screen is StartScreen, 2);
+        }
+
+        /// <summary>
+        /// Start on the start screen, then the frames that the sign-in and the save device take.
+        /// </summary>
+        public void ToMainMenu()
+        {
+            ToStartScreen();
+            Press(Xbox360GamePad.Button.Start);
+            Seconds(0.2);
+            Assert.IsType<MainMenuScreen>(Screen);
+        }
+
+        public void ToGame()
+        {
+            ToMainMenu();
+            Press(Xbox360GamePad.Button.Start);
+            Until(() => Screen is Reactions.Screens.GameScreens.GameScreen, 3);
+        }
+    }
+}
