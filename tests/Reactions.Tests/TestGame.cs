@@ -17,19 +17,41 @@ namespace Reactions.Tests
 {
     /// <summary>
     /// The real game, run a frame at a time (1/60 s of game time, without waiting), with pad 1
-    /// held through the pad stand-in and saves in a temporary folder.
+    /// held through the pad stand-in and saves in a temporary folder. One game serves every
+    /// test, started afresh for each: MonoGame's sound does not come back after a game is
+    /// disposed.
     /// </summary>
     class TestGame : Game1
     {
+        static TestGame sGame;
+
         static readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "reactions-tests-" + Environment.ProcessId);
         static readonly TimeSpan FrameTime = TimeSpan.FromSeconds(1 / 60.0);
+        // What MonoGame's own loop does each frame: run the graphics work that other threads
+        // (LoadingScreen's worker) queued for this one.
+        static readonly System.Reflection.MethodInfo RunQueuedGraphicsWork = typeof(Game).Assembly
+            .GetType("Microsoft.Xna.Framework.Threading").GetMethod("Run", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
         TimeSpan mTotal;
 
-        public TestGame()
+        TestGame()
         {
             Environment.SetEnvironmentVariable("REACTIONS_SAVE_FOLDER", SaveFolder);
-            Guide.SimulateTrialMode = true;
             RunOneFrame();
+        }
+
+        /// <summary>
+        /// The game from its start, at the splash screen, in trial mode, with the profile's
+        /// save file as given (none for null).
+        /// </summary>
+        public static TestGame Start(int? lastLevelCleared)
+        {
+            Saved(lastLevelCleared);
+            Guide.SimulateTrialMode = true;
+            if (sGame == null)
+                sGame = new TestGame();
+            else
+                sGame.Initialize();
+            return sGame;
         }
 
         public static Xbox360GamePad Pad
@@ -48,13 +70,20 @@ namespace Reactions.Tests
             {
                 mTotal += FrameTime;
                 Update(new GameTime(mTotal, FrameTime));
+                RunQueuedGraphicsWork.Invoke(null, null);
             }
         }
 
+        /// <summary>
+        /// Frames until the condition holds; each frame also gives a worker thread a moment.
+        /// </summary>
         public void Until(Func<bool> condition, double seconds)
         {
             for (int i = 0; i < seconds * 60 && !condition(); i++)
+            {
                 Seconds(1 / 60.0);
+                System.Threading.Thread.Sleep(1);
+            }
             Assert.True(condition(), "not reached in " + seconds + " s");
         }
 
@@ -106,10 +135,7 @@ namespace Reactions.Tests
             get { return SaveFile == null ? null : int.Parse(System.Xml.Linq.XDocument.Load(SaveFile).Root.Element("LastLevelCleared").Value); }
         }
 
-        /// <summary>
-        /// Writes the profile's save file (none for null), as the game would find it.
-        /// </summary>
-        public static void Saved(int? lastLevelCleared)
+        static void Saved(int? lastLevelCleared)
         {
             if (SaveFile != null)
                 File.Delete(SaveFile);

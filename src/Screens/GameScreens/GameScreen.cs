@@ -17,6 +17,7 @@ namespace Reactions.Screens.GameScreens
         bool bannerShowing;
         Text hudText;
         Text pausedText;
+        int? lostPad;
 
         public GameScreen() : base("GameScreen") { }
 
@@ -41,25 +42,29 @@ namespace Reactions.Screens.GameScreens
 
         public override void Activity(bool firstTimeCalled)
         {
-            // While the player's pad is away nothing runs; Start on any pad resumes, and a pad
-            // other than the lost one gets its own input and the level from its start.
-            if (!gamePad.CheckConnectedControl())
+            // A lost pad pauses the game until Start on any pad; a pad other than the lost one
+            // gets its own input and the level from its start.
+            if (lostPad == null && !gamePad.CheckConnectedControl())
             {
+                lostPad = StaticVariables.playerIndex;
                 pausedText.DisplayText = "Controller disconnected\nPress Start to resume";
-                int lostPad = StaticVariables.playerIndex;
-                if (gamePad.DetectPlayerIndex())
+            }
+            if (lostPad != null)
+            {
+                if (!gamePad.DetectPlayerIndex())
                 {
-                    pausedText.DisplayText = "";
-                    if (StaticVariables.playerIndex != lostPad)
-                    {
-                        playArea.Destroy();
-                        gamePad = new InputObject();
-                        playArea = new PlayArea(ContentManagerName, ref gamePad);
-                        ShowBanner();
-                    }
+                    base.Activity(firstTimeCalled);
+                    return;
                 }
-                base.Activity(firstTimeCalled);
-                return;
+                pausedText.DisplayText = "";
+                if (StaticVariables.playerIndex != lostPad)
+                {
+                    playArea.Destroy();
+                    gamePad = new InputObject();
+                    playArea = new PlayArea(ContentManagerName, ref gamePad);
+                    ShowBanner();
+                }
+                lostPad = null;
             }
 
             if (bannerShowing)
