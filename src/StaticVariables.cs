@@ -14,15 +14,15 @@ namespace Reactions
         public static LevelData[] gameLevels = new LevelData[]
         {
             new LevelData("", @"Content/Levels/Open", 10, 2, 1),
-            new LevelData("", @"Content/Levels/Open", 15, 4, 1),
-            new LevelData("", @"Content/Levels/Open", 20, 6, 2),
-            new LevelData("", @"Content/Levels/Open", 25, 9, 2),
-            new LevelData("", @"Content/Levels/Open", 30, 12, 2),
-            new LevelData("", @"Content/Levels/Block", 35, 15, 3),
-            new LevelData("", @"Content/Levels/Block", 40, 19, 3),
-            new LevelData("", @"Content/Levels/Block", 45, 23, 3),
-            new LevelData("", @"Content/Levels/Block", 50, 28, 4),
-            new LevelData("", @"Content/Levels/Block", 55, 33, 4),
+            new LevelData("", @"Content/Levels/Open", 15, 3, 1),
+            new LevelData("", @"Content/Levels/Open", 20, 4, 2),
+            new LevelData("", @"Content/Levels/Open", 25, 6, 2),
+            new LevelData("", @"Content/Levels/Open", 30, 7, 2),
+            new LevelData("", @"Content/Levels/Block", 35, 9, 3),
+            new LevelData("", @"Content/Levels/Block", 40, 10, 3),
+            new LevelData("", @"Content/Levels/Block", 45, 12, 3),
+            new LevelData("", @"Content/Levels/Block", 50, 14, 4),
+            new LevelData("", @"Content/Levels/Block", 55, 16, 4),
         };
 
         public static int playerIndex;

@@ -161,7 +161,7 @@ namespace Reactions.Tests
                 Assert.Equal("Dots: 10 / 2", TestGame.Hud[0]);
                 game.Until(() => StaticVariables.levelNumber == 2, 5);
                 game.Seconds(0.1);
-                Assert.Equal("Dots: 0 / 4", TestGame.Hud[0]);
+                Assert.Equal("Dots: 0 / 3", TestGame.Hud[0]);
                 Assert.Equal(15, FloatingDots.Length);
                 Assert.Equal(1, TestGame.SavedLastLevelCleared);
             }
@@ -239,7 +239,7 @@ namespace Reactions.Tests
                 PassLevel(game, 7);
                 game.Seconds(0.1);
                 Assert.IsType<GameScreen>(game.Screen);
-                Assert.Equal("Dots: 0 / 23", TestGame.Hud[0]);
+                Assert.Equal("Dots: 0 / 12", TestGame.Hud[0]);
             }
         }
 
@@ -284,7 +284,7 @@ namespace Reactions.Tests
                 game.ToGame();
                 Assert.Equal(5, StaticVariables.levelNumber);
                 Assert.Equal(4, PlayerClass.GetInstance().PlayerData.LastLevelCleared);
-                Assert.Equal("Dots: 0 / 12", TestGame.Hud[0]);
+                Assert.Equal("Dots: 0 / 7", TestGame.Hud[0]);
             }
         }
     }
