@@ -210,8 +210,8 @@ namespace Reactions
         {
             Player = new PlayerSaveData();
             Player.GamerTag = SignedInGamer.SignedInGamers[StaticVariables.pIndex].Gamertag.ToString();
-            // A new profile has cleared no level, so it starts at level 1, and is saved at once,
-            // so the file exists on the next load.
+            // A new profile starts at level 1 and is saved at once, so the file exists on the next
+            // load.
             Player.LastLevelCleared = 0;
             Player.HighScore = 0;
             SavePlayerData();

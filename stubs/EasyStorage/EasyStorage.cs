@@ -16,7 +16,7 @@ namespace EasyStorage
         bool Load(string containerName, string fileName, FileAction loadAction);
     }
 
-    public enum SaveDeviceEventResponse { Nothing, Prompt, Force, Handled }
+    public enum SaveDeviceEventResponse { Prompt, Handled }
 
     public class SaveDeviceEventArgs : EventArgs
     {

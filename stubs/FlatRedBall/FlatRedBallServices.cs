@@ -28,7 +28,7 @@ namespace FlatRedBall
         internal static Dictionary<string, Dictionary<string, object>> sContentManagers = new Dictionary<string, Dictionary<string, object>>();
 
         public static Game Game { get; private set; }
-        public static GraphicsDevice GraphicsDevice { get; private set; }
+        internal static GraphicsDevice GraphicsDevice { get; private set; }
         public static Random Random { get; private set; } = new Random();
 
         /// <summary>

@@ -90,8 +90,8 @@ namespace FlatRedBall.Graphics
     /// </summary>
     public class BitmapFont
     {
-        public Texture2D Texture;
-        public int LineHeight;
+        internal Texture2D Texture;
+        internal int LineHeight;
 
         public BitmapFont(string textureFile, string fontFile, string contentManagerName)
         {
@@ -136,10 +136,7 @@ namespace FlatRedBall.Graphics.Animation
     /// <summary>
     /// The textures of one chain's frames, in order.
     /// </summary>
-    public class AnimationChain : List<Texture2D>
-    {
-        public string Name;
-    }
+    public class AnimationChain : List<Texture2D> { }
 
     /// <summary>
     /// A chain file: AnimationChain elements holding Frame elements, whose Texture is a file
@@ -153,7 +150,7 @@ namespace FlatRedBall.Graphics.Animation
             string folder = Path.GetDirectoryName(Path.GetRelativePath(System.AppContext.BaseDirectory, fileName));
             foreach (XElement chainElement in XDocument.Load(fileName).Root.Elements("AnimationChain"))
             {
-                AnimationChain chain = new AnimationChain { Name = (string)chainElement.Attribute("Name") };
+                AnimationChain chain = new AnimationChain();
                 foreach (XElement frame in chainElement.Elements("Frame"))
                     chain.Add(FlatRedBallServices.Load<Texture2D>(Path.Combine(folder, (string)frame.Attribute("Texture")), contentManagerName));
                 chains.Add(chain);

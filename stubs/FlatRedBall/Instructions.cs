@@ -7,9 +7,9 @@ namespace FlatRedBall.Instructions
 {
     public abstract class Instruction
     {
-        public double TimeToExecute;
+        internal double TimeToExecute;
 
-        public abstract void Execute();
+        internal abstract void Execute();
     }
 
     /// <summary>
@@ -29,7 +29,7 @@ namespace FlatRedBall.Instructions
             TimeToExecute = timeToExecute;
         }
 
-        public override void Execute()
+        internal override void Execute()
         {
             PropertyInfo property = typeof(T).GetProperty(mMember);
             if (property != null)
@@ -56,7 +56,7 @@ namespace FlatRedBall.Instructions
             TimeToExecute = timeToExecute;
         }
 
-        public override void Execute()
+        internal override void Execute()
         {
             typeof(T).GetMethod(mMethod, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .Invoke(mTarget, mArguments);

@@ -130,7 +130,7 @@ namespace FlatRedBall.Math.Geometry
     /// </summary>
     public class ShapeCollection
     {
-        public List<AxisAlignedRectangle> AxisAlignedRectangles = new List<AxisAlignedRectangle>();
+        internal List<AxisAlignedRectangle> AxisAlignedRectangles = new List<AxisAlignedRectangle>();
 
         public bool IsEmpty
         {

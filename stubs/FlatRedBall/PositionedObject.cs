@@ -14,15 +14,15 @@ namespace FlatRedBall
         public Vector3 Position;
         public Vector3 Velocity;
         public Vector3 Acceleration;
-        public Vector3 RelativePosition;
-        public Vector3 RelativeVelocity;
-        public Vector3 RelativeAcceleration;
+        internal Vector3 RelativePosition;
+        internal Vector3 RelativeVelocity;
+        internal Vector3 RelativeAcceleration;
         Vector3 mRotation, mRotationVelocity, mRelativeRotation, mRelativeRotationVelocity;
 
         public string Name;
         public float Drag;
         public InstructionList Instructions { get; } = new InstructionList();
-        public PositionedObject Parent { get; private set; }
+        internal PositionedObject Parent { get; private set; }
 
         internal readonly List<PositionedObject> Children = new List<PositionedObject>();
         internal readonly List<IManagedList> ListsBelongingTo = new List<IManagedList>();

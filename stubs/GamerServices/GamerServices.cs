@@ -8,7 +8,7 @@ using System.Threading;
 
 namespace Microsoft.Xna.Framework.GamerServices
 {
-    public enum MessageBoxIcon { None, Error, Warning, Alert }
+    public enum MessageBoxIcon { Error, Warning, Alert }
 
     public class GamerPrivileges
     {

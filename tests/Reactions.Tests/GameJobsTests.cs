@@ -277,6 +277,25 @@ namespace Reactions.Tests
         }
 
         [Fact]
+        public void StartOnAnotherPadTakesOverFromALostOne()
+        {
+            TestGame game = TestGame.Start(null);
+            {
+                game.ToGame();
+                TestGame.Pad.Simulate(false, Vector2.Zero);
+                game.Seconds(0.1);
+                Xbox360GamePad secondPad = InputManager.Xbox360GamePads[1];
+                secondPad.Simulate(true, Vector2.Zero, Button.Start);
+                game.Seconds(1 / 60.0);
+                secondPad.Simulate(true, Vector2.Zero, Button.X);
+                game.Seconds(1 / 60.0);
+                Assert.False(TestGame.Shows(Paused));
+                Assert.Equal(1, StaticVariables.playerIndex);
+                Assert.Equal("Pushers: 0", TestGame.Hud[1]);
+            }
+        }
+
+        [Fact]
         public void ASavedProfileIsReadBackAndStartPlaysTheLevelAfterItsLast()
         {
             TestGame game = TestGame.Start(4);
