@@ -138,10 +138,9 @@ namespace Reactions
         {
             bool buttonPressed = false;
 
-            // Left is reported for a positive X and right for a negative X, and the stick
-            // parameter is not read.
+            // The stick parameter is not read; the left stick is always used.
             if (gamePad.IsConnected)
-                buttonPressed = gamePad.LeftStick.Position.X > 0.5f;
+                buttonPressed = gamePad.LeftStick.Position.X < -0.5f;
 
             return buttonPressed;
         }
@@ -151,7 +150,7 @@ namespace Reactions
             bool buttonPressed = false;
 
             if (gamePad.IsConnected)
-                buttonPressed = gamePad.LeftStick.Position.X < -0.5f;
+                buttonPressed = gamePad.LeftStick.Position.X > 0.5f;
 
             return buttonPressed;
         }

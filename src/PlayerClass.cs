@@ -107,11 +107,13 @@ namespace Reactions
                     // The Default implementation will prompt the user selection again
                     e.Response = SaveDeviceEventResponse.Handled;
                     SetNullDevice();
+                    FlatRedBallServices.Game.Components.Remove(saveDevice);
                 };
 
                 saveDevice.DeviceDisconnected += delegate(object s, SaveDeviceEventArgs e)
                 {
                     SetNullDevice();
+                    FlatRedBallServices.Game.Components.Remove(saveDevice);
                     // The default EasyStorage implementation prompts the user to select a new device.
                     e.Response = SaveDeviceEventResponse.Handled;
                     
@@ -149,6 +151,8 @@ namespace Reactions
             }
             catch
             {
+                // An unreadable save falls back to fresh data, as in LoadData.
+                SetInitialData();
             }
 
         }
@@ -279,6 +283,7 @@ namespace Reactions
                 System.Threading.Thread.Sleep(500);
                 //Recursive :)
                 ShowSignIn();
+                return;
             }
             try
             {
@@ -290,17 +295,26 @@ namespace Reactions
 
             }
             initialized = true;
+            SignedInGamer.SignedIn -= new EventHandler<SignedInEventArgs>(SignedInGamer_SignedIn);
             SignedInGamer.SignedIn += new EventHandler<SignedInEventArgs>(SignedInGamer_SignedIn);
             return;
 
         }
         private void SignedInGamer_SignedIn(object sender, SignedInEventArgs e)
         {
-            // A new sign-in sets up storage only when no device is held yet.
+            // A new sign-in sets up storage when no device is held yet; with a device held, another
+            // profile signing in on the player's pad loads its own progress.
+            SignedInGamer gamer = SignedInGamer.SignedInGamers[StaticVariables.pIndex];
             if (SaveDevice == null)
             {
                 SetUpSaveDevice();
             }
+            else if (gamer != null && gamer.Gamertag != GamerTag)
+            {
+                GamerTag = gamer.Gamertag;
+                LoadPlayerData();
+            }
+            SignedInGamer.SignedOut -= new EventHandler<SignedOutEventArgs>(SignedInGamer_SignedOut);
             SignedInGamer.SignedOut += new EventHandler<SignedOutEventArgs>(SignedInGamer_SignedOut);
         }
         private void SignedInGamer_SignedOut(Object sender, SignedOutEventArgs e)

@@ -68,6 +68,9 @@ namespace Reactions.Entities
             etcText.DisplayText = "out of ";
             InitialText.DisplayText = "You need\nto complete the level";
             InitialText.Alpha = 0;
+            dotsNeededText.Alpha = 0;
+            dotsStartingText.Alpha = 0;
+            etcText.Alpha = 0;
             // All four texts share one rate, but fade progress is judged on InitialText alone.
             SetFadingRate(fadingRate);
             InitialText.HorizontalAlignment = HorizontalAlignment.Left;

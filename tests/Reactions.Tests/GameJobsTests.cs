@@ -23,7 +23,10 @@ namespace Reactions.Tests
             TestGame game = TestGame.Start(null);
             game.Seconds(5);
             Assert.IsType<CE_SplashScreen>(game.Screen);
-            Assert.InRange(TestGame.Managed<Sprite>().Single().Alpha, 0.4f, 0.6f);
+            Sprite splash = TestGame.Managed<Sprite>().Single();
+            Assert.InRange(splash.Alpha, 0.4f, 0.6f);
+            // The fade was queued once: only the end is still to come.
+            Assert.Single(splash.Instructions);
             game.Seconds(1.1);
             Assert.IsType<FrbSplashScreen>(game.Screen);
             game.Press(Button.B);
@@ -39,11 +42,14 @@ namespace Reactions.Tests
             game.ToStartScreen();
             game.Seconds(1);
             Assert.IsType<StartScreen>(game.Screen);
+            int saveDevices = game.Components.OfType<EasyStorage.PlayerSaveDevice>().Count();
             game.Press(Button.Start);
             game.Seconds(0.2);
             Assert.IsType<MainMenuScreen>(game.Screen);
             Assert.Equal(0, StaticVariables.playerIndex);
             Assert.Equal(0, TestGame.SavedLastLevelCleared);
+            // The sign-in that the box asks for sets up one save device.
+            Assert.Equal(saveDevices + 1, game.Components.OfType<EasyStorage.PlayerSaveDevice>().Count());
         }
 
         [Fact]
@@ -51,6 +57,11 @@ namespace Reactions.Tests
         {
             TestGame game = TestGame.Start(null);
             game.ToMainMenu();
+            // The stick moves as the D-pad does: right to Instructions, left back to Start.
+            game.Hold(new Vector2(1, 0), 1 / 60.0);
+            game.Seconds(1 / 60.0);
+            Assert.Equal(new Vector3(1, -8, 0), TestGame.Managed<DolphinPointer>().Single().Position);
+            game.Hold(new Vector2(-1, 0), 1 / 60.0);
             game.Press(Button.DPadUp);
             Assert.Equal(new Vector3(1, -10, 0), TestGame.Managed<DolphinPointer>().Single().Position);
             game.Press(Button.DPadDown);
@@ -273,6 +284,12 @@ namespace Reactions.Tests
             Assert.Equal(5, StaticVariables.levelNumber);
             Assert.Equal(4, PlayerClass.GetInstance().PlayerData.LastLevelCleared);
             Assert.Equal("Dots: 0 / 7", TestGame.Hud[0]);
+
+            // Another profile signing in on the same pad plays with its own progress.
+            SignedInGamer another = new SignedInGamer { Gamertag = "Another" };
+            SignedInGamer.SignedInGamers.Gamers[PlayerIndex.One] = another;
+            SignedInGamer.RaiseSignedIn(another);
+            Assert.Equal(0, PlayerClass.GetInstance().PlayerData.LastLevelCleared);
         }
     }
 }

@@ -5,6 +5,7 @@ using Microsoft.Xna.Framework;
 using Reactions.Entities;
 using Xunit;
 using Button = FlatRedBall.Input.Xbox360GamePad.Button;
+using Stick = FlatRedBall.Input.Xbox360GamePad.DirectionalControlDevice;
 
 namespace Reactions.Tests
 {
@@ -83,6 +84,17 @@ namespace Reactions.Tests
             Assert.False(second.IsKeyPressed(Button.A));
             game.Seconds(1 / 60.0);
             Assert.False(first.IsKeyPressed(Button.A));
+        }
+
+        [Fact]
+        public void TheStickIsReportedTheWayItIsPushed()
+        {
+            TestGame game = TestGame.Start(null);
+            StaticVariables.playerIndex = 0;
+            InputObject input = new InputObject();
+            game.Hold(new Vector2(1, 0), 1 / 60.0);
+            Assert.True(input.IsThumbStickRight(Stick.LeftStick));
+            Assert.False(input.IsThumbStickLeft(Stick.LeftStick));
         }
 
         [Fact]

@@ -40,13 +40,19 @@ namespace Reactions.Tests
         }
 
         /// <summary>
-        /// The game from its start, at the splash screen, in trial mode, with the profile's
-        /// save file as given (none for null).
+        /// The game from its start, at the splash screen, in trial mode, signed out, with the
+        /// profile's save file as given (none for null).
         /// </summary>
         public static TestGame Start(int? lastLevelCleared)
         {
             Saved(lastLevelCleared);
             Guide.SimulateTrialMode = true;
+            // As in a new process: nobody signed in, nothing listening to sign-ins, a new PlayerClass.
+            const System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+            SignedInGamer.SignedInGamers.Gamers.Clear();
+            typeof(SignedInGamer).GetField("SignedIn", Hidden).SetValue(null, null);
+            typeof(SignedInGamer).GetField("SignedOut", Hidden).SetValue(null, null);
+            typeof(PlayerClass).GetField("instance", Hidden).SetValue(null, Activator.CreateInstance(typeof(PlayerClass), true));
             if (sGame == null)
                 sGame = new TestGame();
             else
@@ -137,8 +143,8 @@ namespace Reactions.Tests
 
         static void Saved(int? lastLevelCleared)
         {
-            if (SaveFile != null)
-                File.Delete(SaveFile);
+            if (Directory.Exists(SaveFolder))
+                Directory.Delete(SaveFolder, true);
             if (lastLevelCleared == null)
                 return;
             string container = Path.Combine(SaveFolder, (string)typeof(PlayerClass).GetField("GAME_CONTAINER",

@@ -79,8 +79,9 @@ namespace Reactions.Screens.Menus
         private void StartThread()
         {
             thread = new Thread(LoadContent);
-            thread.Start();
+            // Set before the worker starts, so a worker that finishes at once still clears it.
             threadAlive = true;
+            thread.Start();
         }
 
         /// <summary>

@@ -250,9 +250,8 @@ namespace Reactions.Screens.Menus
                     // keep separate timers, so flicking the other way responds at once.
                     if (TimeManager.CurrentTime > thumbStickUpTime)
                     {
-                        // For the stick, Up or Right moves back through the list, while for the
-                        // D-pad Right moves forward.
-                        if (controller.IsThumbStickUp(Xbox360GamePad.DirectionalControlDevice.LeftStick) || controller.IsThumbStickRight(Xbox360GamePad.DirectionalControlDevice.LeftStick))
+                        // As with the D-pad, Up or Left moves back through the list.
+                        if (controller.IsThumbStickUp(Xbox360GamePad.DirectionalControlDevice.LeftStick) || controller.IsThumbStickLeft(Xbox360GamePad.DirectionalControlDevice.LeftStick))
                         {
 
                             if (menuChangeInstance != null)
@@ -273,7 +272,7 @@ namespace Reactions.Screens.Menus
 
                     if (TimeManager.CurrentTime > thumbStickDownTime)
                     {
-                        if (controller.IsThumbStickDown(Xbox360GamePad.DirectionalControlDevice.LeftStick) || controller.IsThumbStickLeft(Xbox360GamePad.DirectionalControlDevice.LeftStick))
+                        if (controller.IsThumbStickDown(Xbox360GamePad.DirectionalControlDevice.LeftStick) || controller.IsThumbStickRight(Xbox360GamePad.DirectionalControlDevice.LeftStick))
                         {
 
                             if (menuChangeInstance != null)
