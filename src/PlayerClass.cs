@@ -25,8 +25,8 @@ namespace Reactions
         private ISaveDevice _SaveDevice;
         public ISaveDevice SaveDevice { get { return _SaveDevice; } }
         //Saved Data
-        private PlayerSaveData Player;
-        public PlayerSaveData PlayerData { get { return Player; } }
+        private PlayerSaveData playerData;
+        public PlayerSaveData PlayerData { get { return playerData; } }
         public XmlSerializer serializer;
 
 
@@ -97,7 +97,7 @@ namespace Reactions
                 {
                     // We just want to write the Save Device out
                     _SaveDevice = (PlayerSaveDevice)s;
-                    // Data loads only once a device is chosen. Until then Player is null, and
+                    // Data loads only once a device is chosen. Until then playerData is null, and
                     // SetNewLevelCleared does nothing.
                     LoadPlayerData();
                 };
@@ -181,13 +181,13 @@ namespace Reactions
 
         public void SetNewLevelCleared(int levelCleared)
         {
-            if (Player != null)
+            if (playerData != null)
             {
                 // Progress only moves forward. Clearing level 3 after level 5 keeps 5 and writes
                 // nothing.
-                if (levelCleared > Player.LastLevelCleared)
+                if (levelCleared > playerData.LastLevelCleared)
                 {
-                    Player.LastLevelCleared = levelCleared;
+                    playerData.LastLevelCleared = levelCleared;
                     SavePlayerData();
                 }
             }
@@ -197,27 +197,27 @@ namespace Reactions
         void SaveData(Stream stream)
         {
             // Convert the object to XML data and put it in the stream.
-            serializer.Serialize(stream, Player);
+            serializer.Serialize(stream, playerData);
         }
 
         // Gets called when it is time to load data.
         void LoadData(Stream stream)
         {
             // "as" yields null for data of the wrong type, and that case falls back to fresh data.
-            Player = serializer.Deserialize(stream) as PlayerSaveData;
-            System.Diagnostics.Trace.WriteLine("Data Loaded: " + Player);
-            if (Player == null )
+            playerData = serializer.Deserialize(stream) as PlayerSaveData;
+            System.Diagnostics.Trace.WriteLine("Data Loaded: " + playerData);
+            if (playerData == null )
                 SetInitialData();
         }
 
         void SetInitialData()
         {
-            Player = new PlayerSaveData();
-            Player.GamerTag = SignedInGamer.SignedInGamers[StaticVariables.pIndex].Gamertag.ToString();
+            playerData = new PlayerSaveData();
+            playerData.GamerTag = SignedInGamer.SignedInGamers[StaticVariables.pIndex].Gamertag.ToString();
             // A new profile starts at level 1 and is saved at once, so the file exists on the next
             // load.
-            Player.LastLevelCleared = 0;
-            Player.HighScore = 0;
+            playerData.LastLevelCleared = 0;
+            playerData.HighScore = 0;
             SavePlayerData();
         }
 

@@ -43,8 +43,8 @@ namespace Reactions.Entities
 
         ParticleExplosion explosion;
 
-        SoundEffect soundEngine;
-        SoundEffectInstance soundEngineInstance;
+        SoundEffect popSound;
+        SoundEffectInstance popSoundInstance;
 
         public Circle Collision
         {
@@ -74,11 +74,11 @@ namespace Reactions.Entities
 
             mCameraToUse = CameraToUse;
 
-            soundEngine = FlatRedBallServices.Load<SoundEffect>("Content/Sounds/bubble-pop-02", "Global");
-            soundEngineInstance = soundEngine.CreateInstance();
-            soundEngineInstance.Volume = 1;
+            popSound = FlatRedBallServices.Load<SoundEffect>("Content/Sounds/bubble-pop-02", "Global");
+            popSoundInstance = popSound.CreateInstance();
+            popSoundInstance.Volume = 1;
             // Each dot gets a random pitch between 0 and 1, so pops do not all sound the same.
-            soundEngineInstance.Pitch = (float)FlatRedBallServices.Random.NextDouble();
+            popSoundInstance.Pitch = (float)FlatRedBallServices.Random.NextDouble();
 		}
 
         /// <summary>
@@ -248,7 +248,7 @@ namespace Reactions.Entities
             explosion.StartEmit();
 
             dotStatus = DotStatus.inReaction;
-            soundEngineInstance.Play();
+            popSoundInstance.Play();
         }
 		#endregion
 

@@ -18,7 +18,7 @@ namespace Reactions.Screens.Menus
 		Text bButtonText, pHeader, aHeader, cHeader, directorName, leadProgrammerName, programmerName, artistName, web;
 		PositionedObjectList<Text> tList;
 		BitmapFont cFont;
-		Microsoft.Xna.Framework.Graphics.Texture2D t;
+		Microsoft.Xna.Framework.Graphics.Texture2D backgroundTexture;
 		Sprite bButton, mBackground;
 
 		public CreditsScreen() : base("Credits")
@@ -29,12 +29,12 @@ namespace Reactions.Screens.Menus
 			// the credits text.
 			ImageData data = new ImageData(64, 64);
 			data.Fill(Microsoft.Xna.Framework.Color.Black);
-			t = data.ToTexture2D();
-			t.Name = "MyDynamicTexture";
+			backgroundTexture = data.ToTexture2D();
+			backgroundTexture.Name = "MyDynamicTexture";
 			// Registered under this screen's content manager so the texture is disposed along with
 			// that content.
-			FlatRedBallServices.AddDisposable(t.Name, t, ContentManagerName);
-			mBackground = SpriteManager.AddSprite(t);
+			FlatRedBallServices.AddDisposable(backgroundTexture.Name, backgroundTexture, ContentManagerName);
+			mBackground = SpriteManager.AddSprite(backgroundTexture);
 			mBackground.ScaleX = 32;
 			mBackground.ScaleY = 18;
 			mBackground.Alpha = .7f;
@@ -153,10 +153,10 @@ namespace Reactions.Screens.Menus
 
 		private void ChangePixelData()
 		{
-			ImageData temp = new ImageData(t.Width, t.Height);
+			ImageData temp = new ImageData(backgroundTexture.Width, backgroundTexture.Height);
 			temp.Fill(Microsoft.Xna.Framework.Color.Black);
-			t = temp.ToTexture2D();
-			mBackground.Texture = t;
+			backgroundTexture = temp.ToTexture2D();
+			mBackground.Texture = backgroundTexture;
 		}
 
 

@@ -41,7 +41,7 @@ namespace Reactions.Screens.Menus
 
         Text screenShowing;
 
-        Texture2D t;
+        Texture2D backgroundTexture;
         BitmapFont cFont;
 
         public LevelSelectScreen()
@@ -60,14 +60,14 @@ namespace Reactions.Screens.Menus
 
             image.Fill(Microsoft.Xna.Framework.Color.Black);
 
-            t = image.ToTexture2D();
-            t.Name = "MyDynamicTexture";
+            backgroundTexture = image.ToTexture2D();
+            backgroundTexture.Name = "MyDynamicTexture";
 
             // Registered with the content manager so that the texture is disposed along with the
             // screen's content.
-            FlatRedBallServices.AddDisposable(t.Name, t, ContentManagerName);
+            FlatRedBallServices.AddDisposable(backgroundTexture.Name, backgroundTexture, ContentManagerName);
             
-            mBackground = SpriteManager.AddSprite(t);
+            mBackground = SpriteManager.AddSprite(backgroundTexture);
            
             mBackground.ScaleX = 32;
             mBackground.ScaleY = 18;

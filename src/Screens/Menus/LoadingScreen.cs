@@ -28,7 +28,7 @@ namespace Reactions.Screens.Menus
 	internal class LoadingScreen : Screen
 	{
         #region Variables
-        private string ContentManagerName;
+        private string preloadContentManagerName;
         private Thread thread;
         private LoadingEntity loader;
         /// <summary>
@@ -44,7 +44,7 @@ namespace Reactions.Screens.Menus
 		{
             // Everything loads into the "Global" content manager so the game screen can reuse it
             // without loading it again.
-            ContentManagerName = "Global";
+            preloadContentManagerName = "Global";
             loader = new LoadingEntity(5f);
             base.Initialize();
 		}
@@ -96,16 +96,16 @@ namespace Reactions.Screens.Menus
             thread.SetProcessorAffinity(core5);
 #endif
 
-            FlatRedBallServices.Load<Texture2D>(@"Content/Sprites/transparticle", ContentManagerName);
-            FlatRedBallServices.Load<Texture2D>(@"Content/Sprites/MenuSprites/gravi-dot-sphere", ContentManagerName);
-            FlatRedBallServices.Load<Texture2D>(@"Content/Animations/Modifier/modifier-128px", ContentManagerName);
-            FlatRedBallServices.Load<Texture2D>(@"Content/Sprites/ParticleSprites/star-01", ContentManagerName);
-            FlatRedBallServices.Load<Texture2D>(@"Content/Sprites/ParticleSprites/star-02", ContentManagerName);
-            FlatRedBallServices.Load<Texture2D>(@"Content/Sprites/ParticleSprites/star-04", ContentManagerName);
-            FlatRedBallServices.Load<Texture2D>(@"Content/Sprites/ParticleSprites/star-08", ContentManagerName);
-            FlatRedBallServices.Load<Texture2D>(@"Content/Sprites/ParticleSprites/star-11", ContentManagerName);
-            FlatRedBallServices.Load<AnimationChainList>(@"Content/Animations/Modifier/Modifier", ContentManagerName);
-            FlatRedBallServices.Load<SoundEffect>(@"Content/Sounds/bubble-pop", ContentManagerName);
+            FlatRedBallServices.Load<Texture2D>(@"Content/Sprites/transparticle", preloadContentManagerName);
+            FlatRedBallServices.Load<Texture2D>(@"Content/Sprites/MenuSprites/gravi-dot-sphere", preloadContentManagerName);
+            FlatRedBallServices.Load<Texture2D>(@"Content/Animations/Modifier/modifier-128px", preloadContentManagerName);
+            FlatRedBallServices.Load<Texture2D>(@"Content/Sprites/ParticleSprites/star-01", preloadContentManagerName);
+            FlatRedBallServices.Load<Texture2D>(@"Content/Sprites/ParticleSprites/star-02", preloadContentManagerName);
+            FlatRedBallServices.Load<Texture2D>(@"Content/Sprites/ParticleSprites/star-04", preloadContentManagerName);
+            FlatRedBallServices.Load<Texture2D>(@"Content/Sprites/ParticleSprites/star-08", preloadContentManagerName);
+            FlatRedBallServices.Load<Texture2D>(@"Content/Sprites/ParticleSprites/star-11", preloadContentManagerName);
+            FlatRedBallServices.Load<AnimationChainList>(@"Content/Animations/Modifier/Modifier", preloadContentManagerName);
+            FlatRedBallServices.Load<SoundEffect>(@"Content/Sounds/bubble-pop", preloadContentManagerName);
             threadAlive = false;
 
         }
