@@ -51,9 +51,7 @@ namespace Reactions
         {
             try
             {
-                bool result;
-                result = CheckSignedInGamer();
-                if (result)
+                if (CheckSignedInGamer())
                 {
                     SetUpSaveDevice();
                     SignedInGamer.SignedOut += ((object s, SignedOutEventArgs e) => { SignedInGamer_SignedOut(s, e); });
@@ -133,7 +131,7 @@ namespace Reactions
         public void LoadPlayerData()
         {
             // One file per profile in the container, named by gamertag plus ".xml".
-            string fileName = SignedInGamer.SignedInGamers[StaticVariables.pIndex].Gamertag.ToString() + ".xml";
+            string fileName = SignedInGamer.SignedInGamers[StaticVariables.pIndex].Gamertag + ".xml";
 
             try
             {
@@ -162,7 +160,7 @@ namespace Reactions
             if (SignedInGamer.SignedInGamers[StaticVariables.pIndex] == null || SaveDevice == null)
                 return;
 
-            string fileName = SignedInGamer.SignedInGamers[StaticVariables.pIndex].Gamertag.ToString() + ".xml";
+            string fileName = SignedInGamer.SignedInGamers[StaticVariables.pIndex].Gamertag + ".xml";
 
             try
             {
@@ -213,7 +211,7 @@ namespace Reactions
         void SetInitialData()
         {
             playerData = new PlayerSaveData();
-            playerData.GamerTag = SignedInGamer.SignedInGamers[StaticVariables.pIndex].Gamertag.ToString();
+            playerData.GamerTag = SignedInGamer.SignedInGamers[StaticVariables.pIndex].Gamertag;
             // A new profile starts at level 1 and is saved at once, so the file exists on the next
             // load.
             playerData.LastLevelCleared = 0;

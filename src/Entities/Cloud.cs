@@ -97,14 +97,14 @@ namespace Reactions.Entities
             {
                 // The height is random from -10 to 20, and the speed is 1 to 3 units per second
                 // towards the middle.
-                Position = new Microsoft.Xna.Framework.Vector3(-30, (float)FlatRedBallServices.Random.NextDouble() * (30) - (10), 0);
+                Position = new Microsoft.Xna.Framework.Vector3(-30, (float)FlatRedBallServices.Random.NextDouble() * 30 - 10, 0);
                 Velocity = new Microsoft.Xna.Framework.Vector3(FlatRedBallServices.Random.Next(1, 4), 0, 0);
             }
 
             else
             {
-                Position = new Microsoft.Xna.Framework.Vector3(30, (float)FlatRedBallServices.Random.NextDouble() * (30) - (10), 0);
-                Velocity = new Microsoft.Xna.Framework.Vector3(FlatRedBallServices.Random.Next(1, 4) * (-1), 0, 0);
+                Position = new Microsoft.Xna.Framework.Vector3(30, (float)FlatRedBallServices.Random.NextDouble() * 30 - 10, 0);
+                Velocity = new Microsoft.Xna.Framework.Vector3(-FlatRedBallServices.Random.Next(1, 4), 0, 0);
             }
         }
 

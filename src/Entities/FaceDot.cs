@@ -4,7 +4,6 @@ using FlatRedBall.Graphics.Animation;
 using FlatRedBall.Graphics;
 using FlatRedBall.Math.Geometry;
 using FlatRedBall.Instructions;
-using FlatRedBall.Input;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Audio;
 using FlatRedBall.AI.Pathfinding;
@@ -123,7 +122,7 @@ namespace Reactions.Entities
             // only its direction is random.
             Velocity.Normalize();
             Velocity *= 5;
-            RotationZ = (float)FlatRedBallServices.Random.NextDouble() * 3.1415927f * 2;
+            RotationZ = (float)FlatRedBallServices.Random.NextDouble() * Microsoft.Xna.Framework.MathHelper.TwoPi;
             RotationZVelocity = .2f;
             SetColor();
         }

@@ -290,7 +290,7 @@ namespace Reactions.Entities
             }
 
             
-            levelPolies = FlatRedBallServices.Load<ShapeCollection>(ourLevel.levelDataFile, "GameScreen");
+            levelPolies = FlatRedBallServices.Load<ShapeCollection>(ourLevel.levelDataFile, contentManagerName);
 
             //Deactivates previously used dots.
             if (mFloatingDots.Count != 0)

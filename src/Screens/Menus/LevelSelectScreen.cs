@@ -4,13 +4,9 @@ using FlatRedBall.Input;
 using FlatRedBall.Graphics;
 using FlatRedBall.Graphics.Texture;
 
-using RectangleEntity = FlatRedBall.Math.Geometry.AxisAlignedRectangle;
 using Texture2D = Microsoft.Xna.Framework.Graphics.Texture2D;
 using Microsoft.Xna.Framework.Graphics;
 
-using CircleEntity = FlatRedBall.Math.Geometry.Circle;
-using TextRenderer = FlatRedBall.Graphics.Text;
-using System.Linq;
 
 namespace Reactions.Screens.Menus
 {
@@ -114,7 +110,7 @@ namespace Reactions.Screens.Menus
             xButton.Position = new Microsoft.Xna.Framework.Vector3(-15, -13, 0);
 
             // The counter is one-based, for example "1 / 4" on the first page.
-            screenShowing = TextManager.AddText((screenToShow + 1).ToString() + " / " + screenList.Count().ToString());
+            screenShowing = TextManager.AddText((screenToShow + 1).ToString() + " / " + screenList.Count.ToString());
             screenShowing.Font = cFont;
             screenShowing.HorizontalAlignment = FlatRedBall.Graphics.HorizontalAlignment.Center;
             screenShowing.SetPixelPerfectScale(SpriteManager.Camera);
@@ -151,7 +147,7 @@ namespace Reactions.Screens.Menus
 
             // The layout below is set again every frame, which undoes the horizontal shift while
             // the screen has focus.
-            screenShowing.DisplayText = (screenToShow + 1).ToString() + " / " + screenList.Count().ToString();
+            screenShowing.DisplayText = (screenToShow + 1).ToString() + " / " + screenList.Count.ToString();
 
             screenShowing.Position = new Microsoft.Xna.Framework.Vector3 (0,-11,0);
             screenList[screenToShow].Position = new Microsoft.Xna.Framework.Vector3 (0,0,0);

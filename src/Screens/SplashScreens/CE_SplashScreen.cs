@@ -151,7 +151,7 @@ namespace Reactions.Screens.SplashScreens
 
             // A 45 degree perspective view; the scene is laid out for this, not for an orthogonal
             // camera.
-            SpriteManager.Camera.FieldOfView = (float)Math.PI / 4.0f; 
+            SpriteManager.Camera.FieldOfView = MathHelper.PiOver4; 
             SpriteManager.Camera.Orthogonal = false; 
             #endregion 
 

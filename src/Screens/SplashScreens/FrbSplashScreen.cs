@@ -118,7 +118,7 @@ namespace Reactions.Screens.SplashScreens
             SpriteManager.Camera.RelativeRotationYVelocity = 0;
             SpriteManager.Camera.RelativeRotationZVelocity = 0;
 
-            SpriteManager.Camera.FieldOfView = 0.7853982f;
+            SpriteManager.Camera.FieldOfView = MathHelper.PiOver4;
             SpriteManager.Camera.Orthogonal = false;
 
             mSplash = mSprites[0];
